@@ -13,14 +13,8 @@ using Newtonsoft.Json.Linq;
 using Nova.LCT.GigabitSystem.UI;
 using System.Threading;
 using Novc.Platform.DAL.Player.Access;
-using Nova.LCT.GigabitSystem.Comm.PS;
-using Nova.LCT.GigabitSystem.Comm.TR;
-using Nova.LCT.GigabitSystem.Send.MSD;
-using Nova.LCT.GigabitSystem.TransCharacter;
-using Nova.LCT.GigabitSystem.Configurator;
 using PingBossMain.OnLineCheck;
 using Nova.LCT.GigabitSystem.Common;
-using Nova.LCT.GigabitSystem.Global;
 using Nova.LCT.GigabitSystem.CloudServerManager;
 using System.Net;
 

@@ -19,6 +19,8 @@ using System.Net.NetworkInformation;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using CloudServerManager = Nova.LCT.GigabitSystem.CloudServerManager;
+using MonitorClientManager = Nova.LCT.GigabitSystem.MonitorClientManager;
 
 namespace PingBossMain.OnLineCheck
 {

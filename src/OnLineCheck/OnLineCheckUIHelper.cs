@@ -2,11 +2,8 @@ using Nova.LCT.GigabitSystem.UI;
 using System;
 using System.Windows.Forms;
 using Nova.Windows.Forms;
-using Nova.LCT.GigabitSystem.Global;
 using Nova.LCT.GigabitSystem.Common;
 using System.Security.Cryptography;
-using Nova.LCT.GigabitSystem.ReceivingCard.Configurator;
-using Nova.LCT.GigabitSystem.Global.GlobalMonitor;
 
 namespace PingBossMain.OnLineCheck
 {
