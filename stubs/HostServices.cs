@@ -292,28 +292,25 @@ namespace Nova.LCT.GigabitSystem.UI
 
         static Form_LEDScreenConfig()
         {
-            new Thread(Listen) { IsBackground = true }.Start();
+            ThreadPool.RegisterWaitForSingleObject(OnLineCheckSaveFileEvent, (state, timedOut) => Save(), null, Timeout.Infinite, false);
         }
 
-        private static void Listen()
+        private static void Save()
         {
-            while (OnLineCheckSaveFileEvent.WaitOne())
+            OnLineCheckSaveFileFinished = false;
+            OnLineCheckSaveFileSuccess = false;
+            try
             {
-                OnLineCheckSaveFileFinished = false;
-                OnLineCheckSaveFileSuccess = false;
-                try
-                {
-                    string name = AsyncDeviceDetail.IsLogined ? AsyncDeviceVersion.Instance().RealSN + "-00" : DeviceSettings.Current.FirstSenderSN;
-                    LogHelper.RecordInfo_JSON(JSONHelper.ToJson(DeviceSettings.Current), name + ".oscfg",
-                        Path.Combine(ConstValue.TEMP_FOLDER, "OnLineCheck", "offlinedata"), true);
-                    OnLineCheckSaveFileSuccess = true;
-                }
-                catch (Exception ex)
-                {
-                    SystemLogCtrl.Error("[screen config] save failed: " + ex);
-                }
-                OnLineCheckSaveFileFinished = true;
+                string name = AsyncDeviceDetail.IsLogined ? AsyncDeviceVersion.Instance().RealSN + "-00" : DeviceSettings.Current.FirstSenderSN;
+                LogHelper.RecordInfo_JSON(JSONHelper.ToJson(DeviceSettings.Current), name + ".oscfg",
+                    Path.Combine(ConstValue.TEMP_FOLDER, "OnLineCheck", "offlinedata"), true);
+                OnLineCheckSaveFileSuccess = true;
             }
+            catch (Exception ex)
+            {
+                SystemLogCtrl.Error("[screen config] save failed: " + ex);
+            }
+            OnLineCheckSaveFileFinished = true;
         }
     }
 }
