@@ -146,6 +146,19 @@ namespace Nova.LCT.GigabitSystem.UI
             get { return cancel.Visible; }
             set { cancel.Visible = value; }
         }
+
+        /// <summary>
+        /// Closed and disposed from inside its own modal loop, Mono's ShowDialog would never
+        /// return; while shown modally the window is only closed.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && Modal)
+            {
+                return;
+            }
+            base.Dispose(disposing);
+        }
     }
 }
 

@@ -81,7 +81,7 @@ namespace Tests
         {
             Env.NewTemp(false);
             Env.MonitorData("SC0A1B2C3D4E5F01");
-            Card(new Dictionary<string, string> { { "0-0-0-02000001", "00" }, { "0-0-0-02000100", "01" }, { "0-09000000", "FF FF FF FF" } });
+            Card(new Dictionary<string, string> { { "0-0-0-02000001", "00" }, { "0-09000000", "FF FF FF FF" } });
 
             OnLineCheckCfg model = OnLineCheckCfg_SyncCardArgs.GetSyncModel_BalckScreen("RULE-20001", "全屏黑屏", out List<SyncCardOnlineModel> screens, "SC0A1B2C3D4E5F01", false);
 
@@ -90,10 +90,10 @@ namespace Tests
             Assert.Equal(new[] { 0, 1 }, ((List<SyncCardOnlineModel_SendCardMonitorInfo>)items[0].itemData).Select(s => s.deviceWorkState));
             Assert.Equal(2, ((List<SyncCardOnlineModel_ScreenMonitorData>)items[1].itemData).Count);
             Assert.Equal(0, items[2].itemData);
-            Assert.Equal("CLOSE", items[3].itemData);
+            Assert.Equal("OPEN", items[3].itemData);
             Assert.Equal(false, items[4].itemData);
             Assert.Equal("SC0A1B2C3D4E5F01", screens.Single().sn);
-            Assert.Equal("CLOSE", screens[0].config_info.state);
+            Assert.Equal(0, screens[0].config_info.ratio);
         }
 
         [Fact]
@@ -101,7 +101,7 @@ namespace Tests
         {
             Env.NewTemp(false);
             Env.MonitorData("SC0A1B2C3D4E5F01");
-            Card(new Dictionary<string, string> { { "0-020001EA", "58" }, { "0-02200117", "58" }, { "0-0-0-02000224", "30" }, { "0-0-1-02000224", "20" }, { "0-09000000", "FF FF FF FF" } });
+            Card(new Dictionary<string, string> { { "0-020001EA", "58" }, { "0-02200117", "58" }, { "0-0-0-02000224", "30" }, { "0-0-1-02000224", "20" }, { "0-0-0-02000100", "01" }, { "0-09000000", "FF FF FF FF" } });
 
             OnLineCheckCfg model = OnLineCheckCfg_SyncCardArgs.GetSyncModel_BalckScreen("RULE-20003", "闪屏", out List<SyncCardOnlineModel> screens, "SC0A1B2C3D4E5F01", false);
 
@@ -110,6 +110,7 @@ namespace Tests
             Assert.Equal(new[] { true, false }, hdr.Select(h => h.status));
             Assert.All(hdr, h => Assert.True(h.senderSwitch));
             Assert.Equal(new[] { true, false }, screens[0].sendCardMonitorInfo.Select(s => s.senderSwitch));
+            Assert.Equal("CLOSE", screens[0].config_info.state);
         }
 
         [Theory]

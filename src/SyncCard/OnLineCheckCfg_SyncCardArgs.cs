@@ -447,7 +447,7 @@ namespace PingBossMain.SyncCard
                                 , "02000100", "1", Convert.ToInt32(firstScanerIndex[0]), Convert.ToInt32(firstScanerIndex[1]), Convert.ToInt32(firstScanerIndex[2]), "显示屏开关状态");
                             // Only "00" means closed-state not set; an error reply is also
                             // reported as OPEN, and any other reply as CLOSE.
-                            string screenOpenStatus = brightValue.ToLower().Equals("00") ? "OPEN" : (brightValue.ToLower().Equals("error") ? "OPEN" : "CLOSE");
+                            string screenOpenStatus = brightValue.ToLower().Equals("00") ? "OPEN" : (brightValue.ToLower().StartsWith("error") ? "OPEN" : "CLOSE");
                             LedOpenModel screenOpen = new LedOpenModel();
                             screenOpen.index = screenMonitorData.IndexOf(monitorData);
                             screenOpen.status = screenOpenStatus;
