@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
-using System.Threading;
 using Newtonsoft.Json.Linq;
 using Nova.LCT.GigabitSystem.SystemConfig;
 using Novc.Platform.DAL.Player.Access;
@@ -118,7 +117,6 @@ namespace Tests
             }
             catch (SocketException)
             {
-                Thread.Sleep(200);
                 return false;
             }
         }
