@@ -80,20 +80,26 @@ namespace Tests
             Assert.Equal("10004-000060", (string)items[3]["itemCode"]);
         }
 
+        /// <summary>The card's FTP server, serving the sample screenshot.</summary>
+        private static Process Ftp()
+        {
+            AsyncDeviceVersion card = AsyncDeviceVersion.Instance();
+            Process ftp = Process.Start(new ProcessStartInfo("/usr/bin/python3",
+                $"-m pyftpdlib -i {card.getIpAdress()} -p {card.getFtpPort()} -u admin -P \"{card.getSn().Substring(card.getSn().Length - 8)}<FTP_PASSWORD_SUFFIX>\" -d \"{Path.Combine(Env.Sample, "ftp")}\"")
+            { UseShellExecute = false, RedirectStandardError = true });
+            Ui.WaitFor(() => Listening(card.getIpAdress(), card.getFtpPort()) ? "up" : null, 20);
+            return ftp;
+        }
+
         [Fact]
         public void ScreenshotIsAskedAtTheAnsweredSizeAndEmbedded()
         {
             Env.NewTemp(false);
             Env.Devices(LoggedIn);
-            AsyncDeviceVersion card = AsyncDeviceVersion.Instance();
             string folder = Path.Combine(Env.Sample, "ftp");
-            Process ftp = Process.Start(new ProcessStartInfo("/usr/bin/python3",
-                $"-m pyftpdlib -i {card.getIpAdress()} -p {card.getFtpPort()} -u admin -P \"{card.getSn().Substring(card.getSn().Length - 8)}<FTP_PASSWORD_SUFFIX>\" -d \"{folder}\"")
-            { UseShellExecute = false, RedirectStandardError = true });
+            Process ftp = Ftp();
             try
             {
-                Ui.WaitFor(() => Listening(card.getIpAdress(), card.getFtpPort()) ? "up" : null, 20);
-
                 JArray items = Items(Collect("RULE-10001", 3, false));
 
                 JObject screenshot = Requested("3002-1-2");
@@ -105,6 +111,7 @@ namespace Tests
             finally
             {
                 ftp.Kill();
+                ftp.WaitForExit();
             }
         }
 
@@ -127,13 +134,21 @@ namespace Tests
             Env.NewTemp(true);
             ReportDataHelper.GetRealHostByLocalRecord();
             Env.Devices(LoggedIn);
+            Process ftp = Ftp();
+            try
+            {
+                JObject payload = Collect("RULE-10001", 4, true);
 
-            JObject payload = Collect("RULE-10001", 4, true);
-
-            string path = (string)Items(payload).First(i => (string)i["itemCode"] == "10001-0013")["itemData"]["data"];
-            Assert.StartsWith("/files/", path);
-            Assert.EndsWith(".png", path);
-            Assert.Equal(4, (int)payload["applicationType"]);
+                string path = (string)Items(payload).First(i => (string)i["itemCode"] == "10001-0013")["itemData"]["data"];
+                Assert.StartsWith("/files/", path);
+                Assert.EndsWith(".png", path);
+                Assert.Equal(4, (int)payload["applicationType"]);
+            }
+            finally
+            {
+                ftp.Kill();
+                ftp.WaitForExit();
+            }
         }
     }
 }

@@ -2,6 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Reflection;
 using System.Windows.Forms;
 using Newtonsoft.Json;
@@ -10,6 +15,7 @@ using Nova.LCT.GigabitSystem.CloudServerManager;
 using Nova.LCT.GigabitSystem.Common;
 using Nova.LCT.GigabitSystem.SystemConfig;
 using PingBossMain.OnLineCheck;
+using RestSharp;
 using Xunit;
 
 namespace Tests
@@ -205,6 +211,32 @@ namespace Tests
             ReportDataHelper.GetRealHostByLocalRecord();
             Assert.Equal("https://www.checkhost.example", ReportDataHelper.OnLineCheckHost);
             Assert.Equal("care.monitorhost.example", ReportDataHelper.OnLineCheckHost_ICare);
+        }
+
+        [Fact]
+        public void ReportWaitsForACloudThatAnswersSlowly()
+        {
+            Env.NewTemp(false);
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            HttpListener cloud = new HttpListener();
+            cloud.Prefixes.Add($"http://127.0.0.1:{port}/");
+            cloud.Start();
+            Task.Run(() =>
+            {
+                HttpListenerContext context = cloud.GetContext();
+                Thread.Sleep(500);
+                context.Response.Close(Encoding.UTF8.GetBytes("{}"), false);
+            });
+            ReportDataHelper.OnLineCheckHost_ICare = "127.0.0.1:" + port;
+            TaskCompletionSource<IRestResponse> answer = new TaskCompletionSource<IRestResponse>();
+
+            Assert.True(ReportDataHelper.Post("api/index/reportdata", new { sn = "SC01" }, r => answer.SetResult(r)));
+            Assert.True(answer.Task.Wait(10000));
+            cloud.Stop();
+            Assert.Equal(HttpStatusCode.OK, answer.Task.Result?.StatusCode);
         }
 
         [Fact]

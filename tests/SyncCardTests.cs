@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using ICSharpCode.SharpZipLib.Zip;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -111,6 +112,20 @@ namespace Tests
             Assert.All(hdr, h => Assert.True(h.senderSwitch));
             Assert.Equal(new[] { true, false }, screens[0].sendCardMonitorInfo.Select(s => s.senderSwitch));
             Assert.Equal("CLOSE", screens[0].config_info.state);
+        }
+
+        [Fact]
+        public void UnreadableMonitoringDataIsAskedAgainAndTheModelRebuilt()
+        {
+            Env.NewTemp(false);
+            File.WriteAllText(Path.Combine(Env.Temp, "OnLineCheck", "DataAcquisition_MonitorData.json"), "[{");
+            Card(new Dictionary<string, string> { { "0-09000000", "FF FF FF FF" } });
+
+            Task<OnLineCheckCfg> build = Task.Run(() => OnLineCheckCfg_SyncCardArgs.GetSyncModel_BalckScreen("RULE-20001", "全屏黑屏", out List<SyncCardOnlineModel> screens, "SC0A1B2C3D4E5F01", false));
+            Ui.WaitFor(() => Env.Log.Contains("[monitor] command 58") ? "asked" : null, 10);
+            Env.MonitorData("SC0A1B2C3D4E5F01");
+
+            Assert.Equal(new[] { "20001-0001", "20001-0002", "20001-0003", "20001-0004", "20001-0005" }, ItemCodes(build.Result));
         }
 
         [Theory]

@@ -140,6 +140,8 @@ namespace PingBossMain.AsyncCard
                 catch (Exception ex)
                 {
                     SystemLogCtrl.Error(ex.ToString());
+                    // A request that was not queued gets no answer to wait for.
+                    continue;
                 }
                 evt.WaitOne();
             }
@@ -223,11 +225,12 @@ namespace PingBossMain.AsyncCard
         {
             string host = "ftp://" + AsyncDeviceVersion.Instance().getIpAdress() + ":" + AsyncDeviceVersion.Instance().getFtpPort();
             SystemLogCtrl.Info("Download ftp = " + host);
-            // Errors are only logged. The local file is created before the request, so a failed
-            // transfer can leave an empty or partial file behind.
+            // Errors are logged and rethrown. The local file is created before the request, so a
+            // failed transfer can leave an empty or partial file behind, which is closed.
+            FileStream writer = null;
             try
             {
-                FileStream writer = new FileStream(filePath, FileMode.Create);
+                writer = new FileStream(filePath, FileMode.Create);
                 FtpWebRequest fileReq = (FtpWebRequest)WebRequest.Create(new Uri(host + screenShot));
                 fileReq.Method = WebRequestMethods.Ftp.DownloadFile;
                 fileReq.UseBinary = true;
@@ -251,7 +254,8 @@ namespace PingBossMain.AsyncCard
             catch (Exception e)
             {
                 SystemLogCtrl.Error(e.ToString());
-
+                writer?.Close();
+                throw;
             }
         }
 
@@ -308,6 +312,10 @@ namespace PingBossMain.AsyncCard
                             BackupRestoreHttpClient backupRestoreHttpClient = new BackupRestoreHttpClient();
                             backupRestoreHttpClient.UpLoadFile(PingBossMain.OnLineCheck.ReportDataHelper.OnLineCheckHost, currentTimeStamp.ToString() + ".png",
                               dowloadFileName, out string downLoadFilePath, out string fileInfo, out PingBossErrorCode errCode);
+                            if (errCode != PingBossErrorCode.Success)
+                            {
+                                throw new Exception(fileInfo);
+                            }
                             JObject jObject = JObject.Parse(JSONHelper.ToJson(new SendCloudFileData { data = downLoadFilePath }));
                             return jObject;
                         }

@@ -484,7 +484,8 @@ namespace PingBossMain.OnLineCheck
                 SystemLogCtrl.Info($"【{TestMoreCount}】[导出Oscfg文件] ，文件保存失败（{(!Form_LEDScreenConfig.OnLineCheckSaveFileFinished ? "诊断超时结束" : "OSCFG保存结束")}，已等待 {WaitTime} 秒） ");
 
                 // Post-decrement: the check sees 3, 2, 1 and continues, then sees 0 and stops.
-                // That gives four save attempts in all, up to about 520 seconds in the worst case.
+                // That gives four save attempts in all, up to about 520 seconds in the worst case;
+                // a disconnected device stops them at once.
                 if ((TestMoreCount--) <= 0)
                 {
                     break;
@@ -495,6 +496,7 @@ namespace PingBossMain.OnLineCheck
                     if (!CheckEquipConnected(SelectCom))
                     {
                         SystemLogCtrl.Info($"【{TestMoreCount}】[导出Oscfg文件]【{SelectCom}】设备已断开");
+                        break;
                     }
                 }
             }

@@ -125,7 +125,11 @@ namespace PingBossMain.OnLineCheck
 			{
 				// This also removes the rows laid out in the designer, so those never appear at
 				// runtime: Load calls ShowResult before the form is shown. Each switch between
-				// views rebuilds every row from the model.
+				// views rebuilds every row from the model; the removed rows are disposed.
+				foreach (Control control in new ArrayList(pnlResultMain.Controls))
+				{
+					control.Dispose();
+				}
 				pnlResultMain.Controls.Clear();
 				// With a null model or an empty item list, nothing is added, not even the advice
 				// block. Only a log line is written.
@@ -250,12 +254,12 @@ namespace PingBossMain.OnLineCheck
 				}
 				// The JSON in value[0].value is parsed into rows only for these codes. A parse
 				// error lands in the catch, and the item then shows no table.
-				if (resultModel.normalCode.Contains("NORMAL-10004-000020") || resultModel.abnormalCode.Contains("NORMAL-10004-000020"))
+				if (resultModel.normalCode.Contains("NORMAL-10004-000020") || resultModel.abnormalCode.Contains("ERROR-10004-000020"))
 				{
 					flag2 = true;
 					list = JSONHelper.JsonToEntity<List<TCardBrightTaskTable>>(resultModel.value[0].value.ToString());
 				}
-				else if (resultModel.normalCode.Contains("NORMAL-10004-000060") || resultModel.abnormalCode.Contains("NORMAL-10004-000060"))
+				else if (resultModel.normalCode.Contains("NORMAL-10004-000060") || resultModel.abnormalCode.Contains("ERROR-10004-000060"))
 				{
 					flag3 = true;
 					list2 = JSONHelper.JsonToEntity<List<TCardBrightMappingTable>>(resultModel.value[0].value.ToString());

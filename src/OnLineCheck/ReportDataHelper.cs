@@ -257,7 +257,7 @@ namespace PingBossMain.OnLineCheck
         /// <summary>
         /// Returns true once the request is queued, not once it succeeds. The handler runs later on
         /// a callback thread with the response, or with null when the response counts as offline.
-        /// The timeOut and logFileName parameters are not read.
+        /// timeOut is the request timeout in seconds; logFileName is not read.
         /// </summary>
         public static bool Post(string resource, object body, Action<IRestResponse> responseHandler, int timeOut = 60, string logFileName = "PingBossOnLineCheck")
         {
@@ -269,9 +269,9 @@ namespace PingBossMain.OnLineCheck
                     return false;
                 }
                 RestRequest request = new RestRequest(resource, Method.POST);
-                // RestSharp timeouts are in milliseconds, so this per-request value of 60 is
-                // separate from the 30000 ms client timeout.
-                request.Timeout = 60;
+                // timeOut is in seconds; RestSharp takes milliseconds, and this per-request value
+                // replaces the 30000 ms client timeout.
+                request.Timeout = timeOut * 1000;
                 request.RequestFormat = DataFormat.Json;
                 request.AddHeader("EnablingCompression", "1");
                 request.AddBody(body);

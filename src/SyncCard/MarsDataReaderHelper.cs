@@ -166,7 +166,7 @@ namespace PingBossMain.SyncCard
                 if (dataAddr == "" || dataLen == "" || protName == "")
                 {
                     resultStr = "Error:参数不能为空";
-                    return "";
+                    return resultStr;
                 }
 
                 // The text is parsed as hex; a null string yields 0 rather than an exception.
@@ -176,7 +176,7 @@ namespace PingBossMain.SyncCard
             catch (Exception ex)
             {
                 resultStr = "Error:地址或长度" + ex.ToString();
-                return "";
+                return resultStr;
             }
 
             // The address is split into two 16-bit words as in ReadScanerPara. For example,

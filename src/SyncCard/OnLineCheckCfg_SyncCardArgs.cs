@@ -129,8 +129,8 @@ namespace PingBossMain.SyncCard
                     // RULE-20001 is the full-black-screen rule; only it adds the extra
                     // 20001-0001/0003/0004/0005 items. Other codes get the HDR item instead.
                     bool isAllBlack = faultCode.Equals("RULE-20001");
-                    // MakeOnLineCheckModel catches its own exceptions, so a failure there usually
-                    // returns a partial or empty result rather than reaching the catch below.
+                    // MakeOnLineCheckModel logs and rethrows its exceptions, so a failed read or
+                    // parse reaches the catch below, which refreshes the data and retries.
                     MakeOnLineCheckModel(isAllBlack, faultCode, faultName, onLineCheckCfg.data, out onlineModel, firstSN);
 
                     return onLineCheckCfg;
@@ -163,8 +163,9 @@ namespace PingBossMain.SyncCard
                         continue;
                     }
 
-                    // Null is returned only after the retries are used up or when fromAuto is
-                    // true; callers must handle it.
+                    // Null, with no screens, is returned only after the retries are used up or
+                    // when fromAuto is true; callers must handle it.
+                    onlineModel = new List<SyncCardOnlineModel>();
                     return null;
                 }
             }
@@ -313,7 +314,7 @@ namespace PingBossMain.SyncCard
 
                             screenModel.sendCardMonitorInfo = sendCardMonitorInfo;
                             // Add throws if two monitor entries share the same ScreenUDID. That
-                            // aborts the rest of the build, and screens already added are kept.
+                            // aborts the build, and the caller retries it.
                             SenderMappingListAll.Add(monitorData.ScreenUDID, allSenderMappingList);
 
                             //接收卡监控数据
@@ -532,7 +533,7 @@ namespace PingBossMain.SyncCard
                             }
 
                             // A screen is added to both output lists only after all of its reads
-                            // succeed. An exception discards that screen and every later one.
+                            // succeed. An exception goes to the caller, which retries the whole build.
                             screenInfoList.Add(screenInfo);
                             newModelList.Add(screenModel);
 
@@ -549,6 +550,7 @@ namespace PingBossMain.SyncCard
             catch (Exception ex)
             {
                 SystemLogCtrl.Error("[组装在线检测的数据]->MakeMonitorDataToOnLineCheck:同步卡:Error:" + ex.ToString());
+                throw;
             }
         }
 
